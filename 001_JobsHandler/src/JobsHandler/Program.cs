@@ -64,7 +64,7 @@ namespace JobsHandler
                 }
                 if (state == "bad")
                 {
-                    Stop();
+                    Program.Stop();
                 }
             }
 
@@ -73,7 +73,7 @@ namespace JobsHandler
                 // Clearing the flag ends the worker loop after its current pass; the thread is not
                 // joined here.
                 GlobalVariables.ServiceRunning = false;
-                Stop();
+                Program.Stop();
             }
         }
 
@@ -110,8 +110,8 @@ namespace JobsHandler
             log.Info("Start Jobs Handler");
             XmlDocument doc = new XmlDocument();
 
-            string passphrase = "PASSPHRASE_PLACEHOLDER";            // can be any string
-            string initVector = "@1B2c3D4e5F6g7H8";    // must be 16 bytes
+            string passphrase = "PASSWORD_PLACEHOLDER";            // the GUI's pair, can be any string
+            string initVector = "SALT_PLACEHOLDER";    // must be 16 bytes
             var rijndael = new RijndaelEnhanced(passphrase, initVector);
             try
             {
@@ -169,10 +169,9 @@ namespace JobsHandler
                                 // Inside time range            
                                 if ((currentTime.CompareTo(Convert.ToDateTime(StartTime)) >= 0 && currentTime.CompareTo(Convert.ToDateTime(EndTime)) <= 0))
                                 {
-                                    // handleOverride returns "Yes" here, so Active stays "Yes" and
-                                    // the start value is written again on every pass inside the
-                                    // window.
-                                    if (monitorActive == "Yes")
+                                    // handleOverride returns "Yes" here, so the start value is
+                                    // written once when the window opens.
+                                    if (monitorActive != "Yes")
                                     {
                                         n.SelectSingleNode("Active").InnerText = handleOverride((ManagementGroup)activeMG, n, true);
                                         xmlChanged = true;
@@ -181,10 +180,9 @@ namespace JobsHandler
                                 // Outside time range
                                 if ((currentTime.CompareTo(Convert.ToDateTime(EndTime)) > 0 || currentTime.CompareTo(Convert.ToDateTime(StartTime)) < 0))
                                 {
-                                    // handleOverride returns "No" here, so Active stays "No" and
-                                    // the end value is written again on every pass outside the
-                                    // window.
-                                    if (monitorActive == "No")
+                                    // handleOverride returns "No" here, so the end value is
+                                    // written once when the window closes.
+                                    if (monitorActive != "No")
                                     {
                                         n.SelectSingleNode("Active").InnerText = handleOverride((ManagementGroup)activeMG, n, false);
                                         xmlChanged = true;

@@ -20,6 +20,8 @@ namespace SCOMMaintenanceToolGUI
         private static IList<ManagementPackMonitor> m_MonitorList = null;   
         private static ManagementPackClass m_SelectedClass = null;
         private static ManagementPackMonitor m_SelectedMonitor = null;
+        private static ManagementPackClassCriteria m_classCriteria = null;
+        private static ManagementPackClassCriteria m_superClassCriteria = null;
 
         public static ManagementGroup MainMG
         {
@@ -53,6 +55,18 @@ namespace SCOMMaintenanceToolGUI
         {
             get { return GlobalVariables.m_SelectedMonitor; }
             set { GlobalVariables.m_SelectedMonitor = value; }
+        }
+
+        public static ManagementPackClassCriteria classCriteria
+        {
+            get { return GlobalVariables.m_classCriteria; }
+            set { GlobalVariables.m_classCriteria = value; }
+        }
+
+        public static ManagementPackClassCriteria superClassCriteria
+        {
+            get { return GlobalVariables.m_superClassCriteria; }
+            set { GlobalVariables.m_superClassCriteria = value; }
         }
 
         /// <summary>
