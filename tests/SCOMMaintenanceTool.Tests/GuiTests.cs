@@ -11,6 +11,17 @@ public class GuiTests : ToolTestBase
 {
     private static readonly DateTime Today = new DateTime(2013, 5, 20);
 
+    /// <summary>
+    /// Adds jobs for web01 and web03, in that order.
+    /// </summary>
+    private static Form1 WindowWithTwoJobs()
+    {
+        Form1 window = PickMonitor("Lab Web Server", "HTTP Check");
+        AddJob(window, "web01.lab.local", Today.AddHours(1), "False", Today.AddHours(2), "True");
+        AddJob(window, "web03.lab.local", Today.AddHours(3), "False", Today.AddHours(4), "True");
+        return window;
+    }
+
     [Fact]
     public void OpenWindow_ShowsLicenseAgreementFirst()
     {
@@ -130,9 +141,7 @@ public class GuiTests : ToolTestBase
     [Fact]
     public void Refresh_ListsEachJob()
     {
-        Form1 window = PickMonitor("Lab Web Server", "HTTP Check");
-        AddJob(window, "web01.lab.local", Today.AddHours(1), "False", Today.AddHours(2), "True");
-        AddJob(window, "web03.lab.local", Today.AddHours(3), "False", Today.AddHours(4), "True");
+        Form1 window = WindowWithTwoJobs();
 
         Get<Button>(window, "LoadXml").PerformClick();
 
@@ -156,9 +165,7 @@ public class GuiTests : ToolTestBase
     [Fact]
     public void DeleteJob_RemovesSelectedJobWhenConfirmed()
     {
-        Form1 window = PickMonitor("Lab Web Server", "HTTP Check");
-        AddJob(window, "web01.lab.local", Today.AddHours(1), "False", Today.AddHours(2), "True");
-        AddJob(window, "web03.lab.local", Today.AddHours(3), "False", Today.AddHours(4), "True");
+        Form1 window = WindowWithTwoJobs();
         DataGridView jobs = Get<DataGridView>(window, "dgvXml");
         jobs.Rows[0].Selected = true;
         AnswerDialogs(DialogResult.Yes);
@@ -173,9 +180,7 @@ public class GuiTests : ToolTestBase
     [Fact]
     public void ResetActiveFlag_EmptiesActiveOfRightClickedJob()
     {
-        Form1 window = PickMonitor("Lab Web Server", "HTTP Check");
-        AddJob(window, "web01.lab.local", Today.AddHours(1), "False", Today.AddHours(2), "True");
-        AddJob(window, "web03.lab.local", Today.AddHours(3), "False", Today.AddHours(4), "True");
+        Form1 window = WindowWithTwoJobs();
         DataGridView jobs = Get<DataGridView>(window, "dgvXml");
         System.Drawing.Rectangle cell = jobs.GetCellDisplayRectangle(0, 1, false);
         System.Drawing.Point where = jobs.PointToScreen(new System.Drawing.Point(cell.X + 5, cell.Y + 5));
