@@ -105,11 +105,6 @@ namespace Microsoft.EnterpriseManagement.Configuration
             m_Group.Store(Name, m_NewOverrides);
             m_NewOverrides.Clear();
         }
-
-        public override string ToString()
-        {
-            return Name;
-        }
     }
 
     public class ManagementPackClass
@@ -171,11 +166,6 @@ namespace Microsoft.EnterpriseManagement.Configuration
         public ManagementPack GetManagementPack()
         {
             return m_Group.GetManagementPacks(new ManagementPackCriteria("Name = '" + m_PackName + "'"))[0];
-        }
-
-        public override string ToString()
-        {
-            return Name;
         }
     }
 

@@ -19,11 +19,6 @@ namespace Microsoft.EnterpriseManagement.Monitoring
         public Guid Id { get; private set; }
         public string DisplayName { get; private set; }
         public string Path { get; private set; }
-
-        public override string ToString()
-        {
-            return DisplayName;
-        }
     }
 
     /// <summary>
