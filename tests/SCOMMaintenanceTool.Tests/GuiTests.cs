@@ -92,6 +92,12 @@ public class GuiTests : ToolTestBase
         Get<ComboBox>(window, "Class_ComboBox").SelectedItem = "Lab Web Server";
 
         Assert.Equal(new[] { "Application Pool State", "Computer Ping", "HTTP Check" }, Get<ComboBox>(window, "Monitor_comboBox").Items.Cast<string>());
+
+        // A class with no display name is listed, and found, by its name.
+        Get<ComboBox>(window, "Class_ComboBox").SelectedItem = "System.Entity";
+
+        Assert.Equal("System.Entity", SCOMMaintenanceToolGUI.GlobalVariables.SelectedClass.Name);
+        Assert.Empty(Get<ComboBox>(window, "Monitor_comboBox").Items);
     }
 
     [Fact]

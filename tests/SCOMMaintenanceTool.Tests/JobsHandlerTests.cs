@@ -186,6 +186,22 @@ public class JobsHandlerTests : ToolTestBase
     }
 
     [Fact]
+    public void Worker_WaitsOutHalfWrittenJobsFile()
+    {
+        AddJobInWindow("HTTP Check", DateTime.Today, DateTime.Today.AddHours(23).AddMinutes(59));
+        string whole = File.ReadAllText("Maintenance.xml");
+        // The window has begun to save the file.
+        File.WriteAllText("Maintenance.xml", "");
+        int before = LogMessages().Count(m => m.Contains("Root element is missing."));
+
+        StartService();
+        SpinWait.SpinUntil(() => LogMessages().Count(m => m.Contains("Root element is missing.")) > before, 20000);
+        File.WriteAllText("Maintenance.xml", whole);
+
+        WaitFor("Maintenance.xml", jobs => Active(jobs) == "Yes");
+    }
+
+    [Fact]
     public void Stop_EndsWorkerAfterItsPass()
     {
         AddJobInWindow("HTTP Check", DateTime.Today, DateTime.Today.AddHours(23).AddMinutes(59));

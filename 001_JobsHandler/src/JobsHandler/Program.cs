@@ -246,6 +246,12 @@ namespace JobsHandler
                         log.Error(io.Message.ToString());
                         Thread.Sleep(1000);
                     }
+                    catch (XmlException xe)
+                    {
+                        // Maintenance.xml is being written by the window: read it again later.
+                        log.Error(xe.Message.ToString());
+                        Thread.Sleep(1000);
+                    }
                 }
             }
             catch (Exception e)

@@ -228,7 +228,7 @@ namespace SCOMMaintenanceToolGUI
             string ComboItemBase = "";
             foreach (ManagementPackClass mpc in GlobalVariables.ClassList)
             {
-                if (mpc.DisplayName == Class_ComboBox.SelectedItem.ToString())
+                if ((mpc.DisplayName ?? mpc.ToString()) == Class_ComboBox.SelectedItem.ToString())
                 {
                     ComboItem = mpc.Id.ToString();
                     ComboItemBase = (mpc.Base == null ? "" : mpc.Base.Id.ToString());
@@ -292,7 +292,7 @@ namespace SCOMMaintenanceToolGUI
             // Get Class instance
             foreach (ManagementPackClass mpc in GlobalVariables.ClassList)
             {
-                if (mpc.DisplayName == Class_ComboBox.SelectedItem.ToString())
+                if ((mpc.DisplayName ?? mpc.ToString()) == Class_ComboBox.SelectedItem.ToString())
                 {
                     mpInstanceId = mpc.Id.ToString();
                 }
@@ -455,7 +455,7 @@ namespace SCOMMaintenanceToolGUI
             string monitorName = GlobalVariables.SelectedMonitor.Id.ToString();
             string monitorDName = GlobalVariables.SelectedMonitor.DisplayName.ToString();
             string ClassName = GlobalVariables.SelectedClass.Id.ToString();
-            string ClassDName = GlobalVariables.SelectedClass.DisplayName.ToString();
+            string ClassDName = GlobalVariables.SelectedClass.DisplayName ?? GlobalVariables.SelectedClass.ToString();
             if (startTimeValue.SelectedItem == null || endTimeValue.SelectedItem == null)
             {
                 LogBox.AppendText(Environment.NewLine + "No Property was selected for time");
