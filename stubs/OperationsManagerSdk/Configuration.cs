@@ -86,7 +86,7 @@ namespace Microsoft.EnterpriseManagement.Configuration
             IEnumerable<ManagementPackOverride> held = m_Group.GetOverrides(new ManagementPackOverrideCriteria("ManagementPack = '" + Name + "'")).Concat(m_NewOverrides);
             foreach (ManagementPackMonitorPropertyOverride added in m_NewOverrides)
             {
-                foreach (ManagementPackMonitorPropertyOverride other in held)
+                foreach (ManagementPackMonitorPropertyOverride other in held.OfType<ManagementPackMonitorPropertyOverride>())
                 {
                     if (other.Name != added.Name && other.Monitor.Id == added.Monitor.Id && other.ContextInstance == added.ContextInstance && other.Property == added.Property)
                     {
@@ -152,7 +152,7 @@ namespace Microsoft.EnterpriseManagement.Configuration
             m_PackName = element.GetAttribute("ManagementPack");
             Id = Guid.Parse(element.GetAttribute("Id"));
             Name = element.GetAttribute("Name");
-            DisplayName = element.GetAttribute("DisplayName");
+            DisplayName = element.HasAttribute("DisplayName") ? element.GetAttribute("DisplayName") : null;
             XmlTag = element.GetAttribute("XmlTag");
             Identifier = new ManagementPackElementIdentifier(Name);
         }
@@ -176,6 +176,17 @@ namespace Microsoft.EnterpriseManagement.Configuration
         public override string ToString()
         {
             return Name;
+        }
+    }
+
+    /// <summary>
+    /// Sets a parameter of a monitor's configuration; an Override element with a Parameter.
+    /// </summary>
+    public class ManagementPackMonitorConfigurationOverride : ManagementPackOverride
+    {
+        internal ManagementPackMonitorConfigurationOverride(XmlElement element)
+        {
+            Name = element.GetAttribute("Name");
         }
     }
 

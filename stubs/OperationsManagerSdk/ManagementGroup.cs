@@ -160,7 +160,7 @@ namespace Microsoft.EnterpriseManagement
 
         public IList<ManagementPackOverride> GetOverrides(ManagementPackOverrideCriteria criteria)
         {
-            return Select("/ManagementGroup/Overrides/Override", criteria).Select(e => (ManagementPackOverride)new ManagementPackMonitorPropertyOverride(this, e)).ToList();
+            return Select("/ManagementGroup/Overrides/Override", criteria).Select(e => e.HasAttribute("Parameter") ? new ManagementPackMonitorConfigurationOverride(e) : (ManagementPackOverride)new ManagementPackMonitorPropertyOverride(this, e)).ToList();
         }
 
         public MonitoringObject GetMonitoringObject(Guid id)

@@ -103,6 +103,7 @@ public class GuiTests : ToolTestBase
     [Fact]
     public void PickMonitor_ListsObjectsOfClassSortedByName()
     {
+        // The class also has an aggregate monitor with no display name.
         Form1 window = PickMonitor("Lab Web Server", "HTTP Check");
 
         DataGridView objects = Get<DataGridView>(window, "dataGridView1");
@@ -173,14 +174,17 @@ public class GuiTests : ToolTestBase
     {
         Form1 window = WindowWithTwoJobs();
         DataGridView jobs = Get<DataGridView>(window, "dgvXml");
+        // The user sorts the table so that web03 comes first, and selects it.
+        jobs.Sort(jobs.Columns["DisplayName"], System.ComponentModel.ListSortDirection.Descending);
+        jobs.ClearSelection();
         jobs.Rows[0].Selected = true;
         AnswerDialogs(DialogResult.Yes);
 
         Get<Button>(window, "buttonDeleteJob").PerformClick();
 
         Assert.Equal(new[] { "Delete Job" }, m_Dialogs);
-        Assert.Equal("web03.lab.local", Jobs().Cast<XmlNode>().Single().SelectSingleNode("MonitorObjectName").InnerText);
-        Assert.Equal("web03.lab.local", jobs.Rows.Cast<DataGridViewRow>().Single().Cells["DisplayName"].Value);
+        Assert.Equal("web01.lab.local", Jobs().Cast<XmlNode>().Single().SelectSingleNode("MonitorObjectName").InnerText);
+        Assert.Equal("web01.lab.local", jobs.Rows.Cast<DataGridViewRow>().Single().Cells["DisplayName"].Value);
     }
 
     [Fact]
@@ -188,18 +192,20 @@ public class GuiTests : ToolTestBase
     {
         Form1 window = WindowWithTwoJobs();
         DataGridView jobs = Get<DataGridView>(window, "dgvXml");
+        // Sorted by object, the second row is web01, the first job of the file.
+        jobs.Sort(jobs.Columns["DisplayName"], System.ComponentModel.ListSortDirection.Descending);
         System.Drawing.Rectangle cell = jobs.GetCellDisplayRectangle(0, 1, false);
         System.Drawing.Point where = jobs.PointToScreen(new System.Drawing.Point(cell.X + 5, cell.Y + 5));
 
         // The user clicks the second job, right-clicks it and clicks the menu's item.
         Process.Start("xdotool", "mousemove " + where.X + " " + where.Y + " click 1 click 3 sleep 1 mousemove_relative 15 8 click 1");
-        for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end && jobs.Rows[1].Cells["ActiveFlag"].Value as string != ""; )
+        for (DateTime end = DateTime.Now.AddSeconds(10); DateTime.Now < end && jobs.Rows.Cast<DataGridViewRow>().All(r => r.Cells["ActiveFlag"].Value as string != ""); )
         {
             Application.DoEvents();
         }
 
-        Assert.Equal(new[] { "Enabled", "" }, Jobs().Cast<XmlNode>().Select(n => n.SelectSingleNode("Active").InnerText));
-        Assert.Equal("", jobs.Rows[1].Cells["ActiveFlag"].Value);
+        Assert.Equal(new[] { "", "Enabled" }, Jobs().Cast<XmlNode>().Select(n => n.SelectSingleNode("Active").InnerText));
+        Assert.Equal("", jobs.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["DisplayName"].Value == "web01.lab.local").Cells["ActiveFlag"].Value);
     }
 
     [Fact]

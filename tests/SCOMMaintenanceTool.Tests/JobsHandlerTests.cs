@@ -21,7 +21,8 @@ public class JobsHandlerTests : ToolTestBase
     public override void Dispose()
     {
         StopService();
-        Thread.Sleep(300);
+        // The worker ends after its pass, which takes a second.
+        Thread.Sleep(1500);
         base.Dispose();
     }
 
@@ -100,11 +101,21 @@ public class JobsHandlerTests : ToolTestBase
     }
 
     [Fact]
-    public void Start_WithoutDetailsFileLogsErrorAndShutsDown()
+    public void Start_WithoutDetailsFileOrReachableServerLogsErrorAndShutsDown()
     {
         StartService();
 
         Assert.Contains(LogMessages(), m => m.Contains("FileNotFoundException") && m.Contains("JHdetails.xml"));
+        Assert.Equal("Service Shutdown", LogMessages().Last());
+        Assert.False(JobsHandler.GlobalVariables.ServiceRunning);
+
+        // The server named in the details can no longer be reached.
+        LogIn("localhost").Close();
+        File.WriteAllText("JHdetails.xml", File.ReadAllText("JHdetails.xml").Replace(">localhost<", ">scom01<"));
+
+        StartService();
+
+        Assert.Contains(LogMessages(), m => m.Contains("ServerDisconnectedException") && m.Contains("scom01"));
         Assert.Equal("Service Shutdown", LogMessages().Last());
         Assert.False(JobsHandler.GlobalVariables.ServiceRunning);
     }
@@ -114,7 +125,8 @@ public class JobsHandlerTests : ToolTestBase
     {
         DateTime today = DateTime.Today;
         AddJobInWindow("HTTP Check", today, today.AddHours(23).AddMinutes(59));
-        AddJobInWindow("Computer Ping", today, today.AddHours(23).AddMinutes(59));
+        // A window whose end comes before its start runs past midnight, and holds now.
+        AddJobInWindow("Computer Ping", DateTime.Now.AddMinutes(-5), DateTime.Now.AddMinutes(-10));
         StartService();
 
         WaitFor("Maintenance.xml", jobs => jobs.SelectNodes("/SCOMMaintenance/job/Active").Cast<XmlNode>().All(a => a.InnerText == "Yes"));
@@ -156,10 +168,18 @@ public class JobsHandlerTests : ToolTestBase
     }
 
     [Fact]
-    public void Worker_TakesIdOfDuplicateOverride()
+    public void Worker_TakesIdOfDuplicateOverrideAndPassesOverOtherKinds()
     {
         XmlDocument group = new XmlDocument();
         group.Load("ManagementGroup.xml");
+        // The monitor also holds a configuration override for web02.
+        XmlElement configuration = group.CreateElement("Override");
+        configuration.SetAttribute("Name", "Web02HttpCheckTimeout");
+        configuration.SetAttribute("ManagementPack", "Lab.Web.Monitoring");
+        configuration.SetAttribute("TargetId", HttpCheckId);
+        configuration.SetAttribute("ContextObjectId", Web02Id);
+        configuration.SetAttribute("Parameter", "TimeoutSeconds");
+        group.SelectSingleNode("/ManagementGroup/Overrides").AppendChild(configuration);
         XmlElement existing = group.CreateElement("Override");
         existing.SetAttribute("Name", "Web02HttpCheckOff");
         existing.SetAttribute("ManagementPack", "Lab.Web.Monitoring");
@@ -181,12 +201,12 @@ public class JobsHandlerTests : ToolTestBase
         XmlDocument taken = WaitFor("Maintenance.xml", jobs => Active(jobs) == "Yes");
         Assert.Equal("Web02HttpCheckOff", taken.SelectSingleNode("/SCOMMaintenance/job/OverrideIdentifier").InnerText);
         Assert.Contains(LogMessages(), m => m.StartsWith("Trying to create an override with id 'ManualOverrideForMonitorObject"));
-        XmlElement stored = Overrides(WaitFor("ManagementGroup.xml", g => true)).Single();
+        XmlElement stored = Overrides(WaitFor("ManagementGroup.xml", g => true)).Single(o => o.HasAttribute("Property"));
         Assert.Equal("False", stored.GetAttribute("Value"));
     }
 
     [Fact]
-    public void Worker_WaitsOutHalfWrittenJobsFile()
+    public void Worker_WaitsOutHalfWrittenOrUnreadableJobsFile()
     {
         AddJobInWindow("HTTP Check", DateTime.Today, DateTime.Today.AddHours(23).AddMinutes(59));
         string whole = File.ReadAllText("Maintenance.xml");
@@ -196,9 +216,33 @@ public class JobsHandlerTests : ToolTestBase
 
         StartService();
         SpinWait.SpinUntil(() => LogMessages().Count(m => m.Contains("Root element is missing.")) > before, 20000);
+        // Then the file holds a job without its Active element.
+        before = LogMessages().Count(m => m.Contains("NullReferenceException"));
+        File.WriteAllText("Maintenance.xml", whole.Replace("<Active>Enabled</Active>", ""));
+        Assert.True(SpinWait.SpinUntil(() => LogMessages().Count(m => m.Contains("NullReferenceException")) > before, 20000));
         File.WriteAllText("Maintenance.xml", whole);
 
         WaitFor("Maintenance.xml", jobs => Active(jobs) == "Yes");
+    }
+
+    [Fact]
+    public void Worker_TriesFailingJobOnceASecond()
+    {
+        // The sealed monitor's override needs a pack that this group lacks.
+        XmlDocument group = new XmlDocument();
+        group.Load("ManagementGroup.xml");
+        XmlNode pack = group.SelectSingleNode("//ManagementPack[@Name='Scom.MaintenanceMode.MP']");
+        pack.ParentNode.RemoveChild(pack);
+        group.Save("ManagementGroup.xml");
+        AddJobInWindow("Computer Ping", DateTime.Today, DateTime.Today.AddHours(23).AddMinutes(59));
+        Func<int> failures = () => LogMessages().Count(m => m.StartsWith("Problem for Object:'web02.lab.local' Monitor:'Computer Ping'"));
+
+        StartService();
+        SpinWait.SpinUntil(() => failures() > 0, 20000);
+        Thread.Sleep(1500);
+
+        Assert.InRange(failures(), 1, 3);
+        Assert.Equal("Enabled", Active(WaitFor("Maintenance.xml", jobs => true)));
     }
 
     [Fact]

@@ -47,7 +47,7 @@ namespace JobsHandler
         {
             public Service()
             {
-                ServiceName = ServiceName;
+                ServiceName = Program.ServiceName;
             }
 
             protected override void OnStart(string[] args)
@@ -165,9 +165,23 @@ namespace JobsHandler
                             String monitorActive = n.SelectSingleNode("Active").InnerText;
                             try
                             {
+                                DateTime windowStart = Convert.ToDateTime(StartTime);
+                                DateTime windowEnd = Convert.ToDateTime(EndTime);
+                                // A window whose end comes before its start runs past midnight.
+                                if (windowEnd < windowStart)
+                                {
+                                    if (currentTime <= windowEnd)
+                                    {
+                                        windowStart = windowStart.AddDays(-1);
+                                    }
+                                    else
+                                    {
+                                        windowEnd = windowEnd.AddDays(1);
+                                    }
+                                }
 
                                 // Inside time range            
-                                if ((currentTime.CompareTo(Convert.ToDateTime(StartTime)) >= 0 && currentTime.CompareTo(Convert.ToDateTime(EndTime)) <= 0))
+                                if ((currentTime.CompareTo(windowStart) >= 0 && currentTime.CompareTo(windowEnd) <= 0))
                                 {
                                     // handleOverride returns "Yes" here, so the start value is
                                     // written once when the window opens.
@@ -178,7 +192,7 @@ namespace JobsHandler
                                     }
                                 }
                                 // Outside time range
-                                if ((currentTime.CompareTo(Convert.ToDateTime(EndTime)) > 0 || currentTime.CompareTo(Convert.ToDateTime(StartTime)) < 0))
+                                if ((currentTime.CompareTo(windowEnd) > 0 || currentTime.CompareTo(windowStart) < 0))
                                 {
                                     // handleOverride returns "No" here, so the end value is
                                     // written once when the window closes.
@@ -199,7 +213,7 @@ namespace JobsHandler
                                 // A duplicate means the server already holds an override under
                                 // another id (parameter 1). Storing that id makes the next pass
                                 // update that override instead of creating a second one.
-                                if ((((ManagementPackException)mpe.InnerException).ExceptionCode.ToString() == "VerifyOverrideDuplicate"))
+                                if (mpe.InnerException is ManagementPackException && (((ManagementPackException)mpe.InnerException).ExceptionCode.ToString() == "VerifyOverrideDuplicate"))
                                 {
                                     String OverrideDangId = ((ManagementPackException)mpe.InnerException).ExceptionParameters[0];
                                     String OverrideKeepId = ((ManagementPackException)mpe.InnerException).ExceptionParameters[1];
@@ -235,6 +249,8 @@ namespace JobsHandler
                             xmlMntFile.Save(workingDirectory + "\\Maintenance.xml");
                             xmlChanged = false;
                         }
+                        // The windows are set in minutes, so one pass a second is enough.
+                        Thread.Sleep(1000);
                     }
                     catch (Microsoft.EnterpriseManagement.Common.ServerDisconnectedException cpe)
                     {
@@ -250,6 +266,12 @@ namespace JobsHandler
                     {
                         // Maintenance.xml is being written by the window: read it again later.
                         log.Error(xe.Message.ToString());
+                        Thread.Sleep(1000);
+                    }
+                    catch (Exception e)
+                    {
+                        // A job the pass can't read ends only this pass, not the worker.
+                        log.Error(e.ToString());
                         Thread.Sleep(1000);
                     }
                 }
@@ -297,9 +319,10 @@ namespace JobsHandler
             {
                 foreach (ManagementPackOverride currOverride in overrideList)
                 {
-                    // An override for the same property supplies the id and is written back to the
-                    // job node. If several match, the last one wins.
-                    if (((ManagementPackMonitorPropertyOverride)currOverride).Property.ToString() == n.SelectSingleNode("Property").InnerText)
+                    // A property override for the same property supplies the id and is written back
+                    // to the job node; other kinds of override are passed over. If several match,
+                    // the last one wins.
+                    if (currOverride is ManagementPackMonitorPropertyOverride && ((ManagementPackMonitorPropertyOverride)currOverride).Property.ToString() == n.SelectSingleNode("Property").InnerText)
                     {
                         overrideID = currOverride.ToString();
                         n.SelectSingleNode("OverrideIdentifier").InnerText = overrideID;
@@ -356,8 +379,8 @@ namespace JobsHandler
             log.Info("Service Shutdown");
         }
         /// <summary>
-        /// Returns a connected group, throws if the connection is not valid, and returns null after
-        /// a ServerDisconnectedException.
+        /// Returns a connected group, and throws if the connection is not valid or the server
+        /// disconnects.
         /// </summary>
         public static ManagementGroup login(string sUsername, string sPassword, string sServer, string sDomian)
         {
@@ -384,6 +407,7 @@ namespace JobsHandler
             catch (ServerDisconnectedException)
             {
                 // Could be a bad username or password
+                throw;
             }
             catch (ServiceNotRunningException e)
             {
@@ -393,7 +417,7 @@ namespace JobsHandler
                 // try to start the service and try connection again
 
                 System.ServiceProcess.ServiceController service;
-                service = new System.ServiceProcess.ServiceController("localhost", sServer);
+                service = new System.ServiceProcess.ServiceController("OMSDK", sServer);
                 service.Start();
                 // WaitForStatus throws a timeout exception after 20 seconds, and that exception
                 // leaves this method.
@@ -423,7 +447,6 @@ namespace JobsHandler
                     throw (new System.InvalidOperationException("Unable to restart and connect to the SDK Service."));
                 }
             }
-            return null;
         }
     }
 }

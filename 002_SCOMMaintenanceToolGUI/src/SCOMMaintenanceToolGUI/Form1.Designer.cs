@@ -150,7 +150,7 @@ namespace SCOMMaintenanceToolGUI
             {
                 LogBox.AppendText(Environment.NewLine + snre.Message);
 
-                ServiceController sdkserviceController = new ServiceController("localhost", this.Server_textBox.Text);
+                ServiceController sdkserviceController = new ServiceController("OMSDK", this.Server_textBox.Text);
 
                 LogBox.AppendText(Environment.NewLine + "Attempting to start the SDK Service on " + this.Server_textBox.Text + ".");
                 sdkserviceController.Start();
@@ -164,9 +164,9 @@ namespace SCOMMaintenanceToolGUI
                     connSettings.UserName = this.Username_textbox.Text;
                     connSettings.Domain = this.Domain_textBox.Text;
                     connSettings.Password = new NetworkCredential("", this.Password_textbox.Text).SecurePassword;
-                    ManagementGroup mg = ManagementGroup.Connect(connSettings);
+                    GlobalVariables.MainMG = ManagementGroup.Connect(connSettings);
 
-                    if (mg.IsConnected == true)
+                    if (GlobalVariables.MainMG.IsConnected == true)
                     {
                         LogBox.AppendText(Environment.NewLine + "Connection succeeded.");
                     }
@@ -209,6 +209,7 @@ namespace SCOMMaintenanceToolGUI
                         Classlist.Add(mpc.DisplayName);
                 }
                 Classlist.Sort();
+                this.Class_ComboBox.Items.Clear();
                 this.Class_ComboBox.Items.AddRange(Classlist.ToArray());
                 SplashScreen.CloseForm();
                 LogBox.AppendText(Environment.NewLine + "Finish loading and sorting class list.");
@@ -281,7 +282,7 @@ namespace SCOMMaintenanceToolGUI
             //Get Monitor instance by selected name
             foreach (ManagementPackMonitor item in GlobalVariables.MonitorList)
             {
-                if (item.DisplayName.ToString() == Monitor_comboBox.SelectedItem.ToString())
+                if (item.DisplayName == Monitor_comboBox.SelectedItem.ToString())
                 {
                     MonitorPack = item;
                     GlobalVariables.SelectedMonitor = item;
@@ -482,6 +483,8 @@ namespace SCOMMaintenanceToolGUI
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load("Maintenance.xml");
+                // Each row keeps its job's place in the file, which a sorted table no longer shows.
+                int jobIndex = 0;
                 foreach (XmlNode node in doc.SelectNodes("/SCOMMaintenance/job"))
                 {
                     string className = (node.SelectSingleNode("ClassName") == null ? "" : node.SelectSingleNode("ClassName").InnerText);
@@ -495,7 +498,7 @@ namespace SCOMMaintenanceToolGUI
                     string ETProperty = (node.SelectSingleNode("EndTime/Property") == null ? "" : node.SelectSingleNode("EndTime/Property").InnerText);
                     string AcriveFlag = (node.SelectSingleNode("Active") == null ? "" : node.SelectSingleNode("Active").InnerText);
 
-                    dgvXml.Rows.Add(className, monitorName, monitorObjectName, monitorObjectPath, Property, STValue, STProperty, ETValue, ETProperty, AcriveFlag);
+                    dgvXml.Rows[dgvXml.Rows.Add(className, monitorName, monitorObjectName, monitorObjectPath, Property, STValue, STProperty, ETValue, ETProperty, AcriveFlag)].Tag = jobIndex++;
                     GlobalVariables.log.Debug("XML file load successfuly into table.");
                 }
             }
@@ -592,7 +595,7 @@ namespace SCOMMaintenanceToolGUI
             {
                 if(MessageBox.Show(message,caption,MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    rIndex = dgvXml.SelectedRows[0].Index;
+                    rIndex = (int)dgvXml.SelectedRows[0].Tag;
 
                     doc = new XmlDocument();
                     doc.XmlResolver = null;
@@ -664,8 +667,7 @@ namespace SCOMMaintenanceToolGUI
 
                 try
                 {
-                    string jHLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                    doc.Load(jHLocation + "\\JHdetails.xml");
+                    doc.Load("JHdetails.xml");
 
                     this.Username_textbox.Text = doc.SelectSingleNode("/JobsHandler/Username").InnerText;
                     this.Server_textBox.Text = doc.SelectSingleNode("/JobsHandler/Server").InnerText;
@@ -675,6 +677,7 @@ namespace SCOMMaintenanceToolGUI
                 catch (Exception ex)
                 {
                     GlobalVariables.log.Error(ex.ToString());
+                    LogBox.AppendText(Environment.NewLine + "The file JHdetails.xml can't be loaded: " + ex.Message);
                     return;
                 }
 
@@ -714,7 +717,7 @@ namespace SCOMMaintenanceToolGUI
             XmlNode node;
             if (selected == 1)
             {
-                rIndex = dgvXml.SelectedRows[0].Index;
+                rIndex = (int)dgvXml.SelectedRows[0].Tag;
 
                 doc = new XmlDocument();
                 doc.XmlResolver = null;
