@@ -30,21 +30,10 @@ namespace Microsoft.EnterpriseManagement
     }
 
     /// <summary>
-    /// A connected group that can reload its data.
-    /// </summary>
-    public abstract class EnterpriseManagementGroup
-    {
-        /// <summary>
-        /// Reads the data file again.
-        /// </summary>
-        public abstract void Reconnect();
-    }
-
-    /// <summary>
     /// The management group held in ManagementGroup.xml. EntityTypes, Monitoring, ManagementPacks
     /// and Overrides are the group itself.
     /// </summary>
-    public class ManagementGroup : EnterpriseManagementGroup
+    public class ManagementGroup
     {
         private XmlDocument m_Data;
 
@@ -100,7 +89,10 @@ namespace Microsoft.EnterpriseManagement
             get { return this; }
         }
 
-        public override void Reconnect()
+        /// <summary>
+        /// Reads the data file again.
+        /// </summary>
+        public void Reconnect()
         {
             XmlDocument data = new XmlDocument();
             data.Load(DataFile);

@@ -206,7 +206,7 @@ namespace JobsHandler
                             catch (Microsoft.EnterpriseManagement.Common.ServerDisconnectedException cpe)
                             {
                                 log.Error(cpe);
-                                ((EnterpriseManagementGroup)((ManagementGroup)activeMG)).Reconnect();
+                                ((ManagementGroup)activeMG).Reconnect();
                             }
                             catch (ManagementPackException mpe)
                             {
@@ -255,17 +255,17 @@ namespace JobsHandler
                     catch (Microsoft.EnterpriseManagement.Common.ServerDisconnectedException cpe)
                     {
                         log.Error(cpe);
-                        ((EnterpriseManagementGroup)((ManagementGroup)activeMG)).Reconnect();
+                        ((ManagementGroup)activeMG).Reconnect();
                     }
                     catch (System.IO.IOException io)
                     {
-                        log.Error(io.Message.ToString());
+                        log.Error(io.Message);
                         Thread.Sleep(1000);
                     }
                     catch (XmlException xe)
                     {
                         // Maintenance.xml is being written by the window: read it again later.
-                        log.Error(xe.Message.ToString());
+                        log.Error(xe.Message);
                         Thread.Sleep(1000);
                     }
                     catch (Exception e)
@@ -286,7 +286,7 @@ namespace JobsHandler
         /// Writes an Enabled override for one monitor on one object. It returns "Yes" inside the
         /// window and "No" outside it, and the caller stores that value as the job's Active value.
         /// </summary>
-        private static String handleOverride(Object activeMG, XmlNode n, Boolean insideTimeRange)
+        private static String handleOverride(ManagementGroup activeMG, XmlNode n, Boolean insideTimeRange)
         {
             ManagementPack Mp;
             ManagementPackClass MpClass;
@@ -301,16 +301,16 @@ namespace JobsHandler
             // that name.
             if (Mon.GetManagementPack().Sealed)
             {
-                Mp = ((ManagementGroup)activeMG).ManagementPacks.GetManagementPacks(new ManagementPackCriteria("Name='Scom.MaintenanceMode.MP'"))[0];
+                Mp = activeMG.ManagementPacks.GetManagementPacks(new ManagementPackCriteria("Name='Scom.MaintenanceMode.MP'"))[0];
             }
             else
             {
-                Mp = ((ManagementGroup)activeMG).ManagementPacks.GetManagementPacks(new ManagementPackCriteria("Name='" + Mon.GetManagementPack().Name + "'"))[0];
+                Mp = activeMG.ManagementPacks.GetManagementPacks(new ManagementPackCriteria("Name='" + Mon.GetManagementPack().Name + "'"))[0];
             }
 
             // Finds the overrides already set on this monitor for this object.
             ManagementPackOverrideCriteria overrideCriteria = new ManagementPackOverrideCriteria("TargetId = '" + Guid.Parse(n.SelectSingleNode("MonitorId").InnerText).ToString() + "' AND ContextObjectId = '" + Guid.Parse(n.SelectSingleNode("MonitorObjectId").InnerText).ToString() + "'");
-            IList<ManagementPackOverride> overrideList = ((ManagementGroup)activeMG).Overrides.GetOverrides(overrideCriteria);
+            IList<ManagementPackOverride> overrideList = activeMG.Overrides.GetOverrides(overrideCriteria);
             if (overrideList.Count == 0)
             {
                 overrideID = n.SelectSingleNode("OverrideIdentifier").InnerText;
@@ -382,7 +382,7 @@ namespace JobsHandler
         /// Returns a connected group, and throws if the connection is not valid or the server
         /// disconnects.
         /// </summary>
-        public static ManagementGroup login(string sUsername, string sPassword, string sServer, string sDomian)
+        public static ManagementGroup login(string sUsername, string sPassword, string sServer, string sDomain)
         {
 
             try
@@ -390,7 +390,7 @@ namespace JobsHandler
                 ManagementGroupConnectionSettings connectionSettings = new ManagementGroupConnectionSettings(sServer);
                 connectionSettings.UserName = sUsername;
                 connectionSettings.Password = (new NetworkCredential("", sPassword)).SecurePassword;
-                connectionSettings.Domain = sDomian;
+                connectionSettings.Domain = sDomain;
 
                 ManagementGroup mg = ManagementGroup.Connect(connectionSettings);
 
@@ -427,7 +427,7 @@ namespace JobsHandler
                 {
                     ManagementGroupConnectionSettings connectionSettings = new ManagementGroupConnectionSettings(sServer);
                     connectionSettings.UserName = sUsername;
-                    connectionSettings.Domain = sDomian;
+                    connectionSettings.Domain = sDomain;
                     connectionSettings.Password = (new NetworkCredential("", sPassword)).SecurePassword;
 
                     ManagementGroup mg = ManagementGroup.Connect(connectionSettings);
