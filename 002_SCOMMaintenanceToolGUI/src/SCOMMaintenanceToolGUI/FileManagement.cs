@@ -36,8 +36,8 @@ namespace SCOMMaintenanceToolGUI
         /// the display names to the *Name elements; times are written as HH:mm.
         /// </summary>
         public void AddJob(DateTime start, string startValue, DateTime end, string endValue, string overrideID,
-            string monitorObjectName, string monitorObjectDName, string monitorObjectPath, string monitorName,
-            string monitorDName, string ClassName, string ClassDName, string activeFlag)
+            string monitorObjectId, string monitorObjectDName, string monitorObjectPath, string monitorId,
+            string monitorDName, string ClassId, string ClassDName, string activeFlag)
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
@@ -50,12 +50,12 @@ namespace SCOMMaintenanceToolGUI
             AddElement(endTime, "Value", end.ToString("HH:mm"));
             AddElement(endTime, "Property", endValue);
             AddElement(job, "OverrideIdentifier", overrideID);
-            AddElement(job, "MonitorObjectId", monitorObjectName);
+            AddElement(job, "MonitorObjectId", monitorObjectId);
             AddElement(job, "MonitorObjectName", monitorObjectDName);
             AddElement(job, "MonitorObjectPath", monitorObjectPath);
-            AddElement(job, "MonitorId", monitorName);
+            AddElement(job, "MonitorId", monitorId);
             AddElement(job, "MonitorName", monitorDName);
-            AddElement(job, "ClassId", ClassName);
+            AddElement(job, "ClassId", ClassId);
             AddElement(job, "ClassName", ClassDName);
             AddElement(job, "Property", "Enabled");
             AddElement(job, "Active", activeFlag);

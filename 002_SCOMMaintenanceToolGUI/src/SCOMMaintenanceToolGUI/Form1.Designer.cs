@@ -35,8 +35,8 @@ namespace SCOMMaintenanceToolGUI
         private System.Windows.Forms.Label label6;
         private System.Windows.Forms.DateTimePicker timePickerEnd;
         private System.Windows.Forms.TabControl tabControl1;
-        private System.Windows.Forms.TabPage MaintenanceTab;
         private System.Windows.Forms.TabPage MonitorTab;
+        private System.Windows.Forms.TabPage MaintenanceTab;
         private System.Windows.Forms.TextBox LogBox;
         private System.Windows.Forms.Button AddJob;
         private System.Windows.Forms.Label label7;
@@ -59,10 +59,10 @@ namespace SCOMMaintenanceToolGUI
         private System.Windows.Forms.ToolStripMenuItem aboutToolStripMenuItem;
         private System.Windows.Forms.Button buttonDeleteJob;
         private System.Windows.Forms.TextBox Domain_textBox;
-        private System.Windows.Forms.Label lable9;
+        private System.Windows.Forms.Label label9;
         private System.Windows.Forms.Button Load_button;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Id;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Code;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ObjectDisplayName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ObjectPath;
         private System.Windows.Forms.DataGridViewTextBoxColumn Class;
         private System.Windows.Forms.DataGridViewTextBoxColumn Monitor;
         private System.Windows.Forms.DataGridViewTextBoxColumn DisplayName;
@@ -127,7 +127,7 @@ namespace SCOMMaintenanceToolGUI
                 if (GlobalVariables.MainMG.IsConnected == true)
                 {
                     LogBox.AppendText(Environment.NewLine + "Connection succeeded.");
-                    export_button_Click();
+                    exportUserDetails();
                 }
                 else
                 {
@@ -181,9 +181,9 @@ namespace SCOMMaintenanceToolGUI
                 }
 
             }
-            catch (Exception sss)
+            catch (Exception ex)
             {
-                LogBox.AppendText(Environment.NewLine + sss.Message.ToString());
+                LogBox.AppendText(Environment.NewLine + ex.Message);
             }
 
             //If a server entering incorrectly MG will return with out being defined
@@ -276,7 +276,6 @@ namespace SCOMMaintenanceToolGUI
         /// <param name="e"></param>
         private void Monitor_comboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ManagementPackMonitor MonitorPack;
             string mpInstanceId = "";
 
             //Get Monitor instance by selected name
@@ -284,7 +283,6 @@ namespace SCOMMaintenanceToolGUI
             {
                 if (item.DisplayName == Monitor_comboBox.SelectedItem.ToString())
                 {
-                    MonitorPack = item;
                     GlobalVariables.SelectedMonitor = item;
                 }
 
@@ -303,16 +301,16 @@ namespace SCOMMaintenanceToolGUI
 
             //get all objects that belongs to specific class in selected monitor
             MonitoringObjectCriteria moc = new MonitoringObjectCriteria("", SelectedClass);
-            IList<MonitoringObject> miteamList = GlobalVariables.MainMG.GetMonitoringObjects(moc);
+            IList<MonitoringObject> monitoringObjectList = GlobalVariables.MainMG.GetMonitoringObjects(moc);
 
-            LogBox.AppendText(Environment.NewLine + "Form monitor '" + Monitor_comboBox.SelectedItem.ToString() + "' there are " + miteamList.Count + " objects");
+            LogBox.AppendText(Environment.NewLine + "Form monitor '" + Monitor_comboBox.SelectedItem.ToString() + "' there are " + monitoringObjectList.Count + " objects");
 
             DataTable table = new DataTable();
             table.Columns.Add("DisplayName", typeof(string));
             table.Columns.Add("Path", typeof(string));
             table.Columns.Add("MO", typeof(MonitoringObject));
 
-            foreach (MonitoringObject mo in miteamList)
+            foreach (MonitoringObject mo in monitoringObjectList)
             {
                 DataRow row = table.NewRow();
                 row["DisplayName"] = mo.DisplayName;
@@ -434,7 +432,7 @@ namespace SCOMMaintenanceToolGUI
         {
             MonitoringObject monitoringObject;
             FileManagement fileHandle = new FileManagement();
-            string fileName = fileHandle.CreateXMLFile("Maintenance.xml");
+            fileHandle.CreateXMLFile("Maintenance.xml");
             string activeFlag = "Enabled";
             string overrideID = "ManualOverrideForMonitorObject";
 
@@ -450,12 +448,12 @@ namespace SCOMMaintenanceToolGUI
 
                 overrideID += monitoringObject.Id.ToString().Replace("-", "") + GlobalVariables.SelectedMonitor.Identifier.Path[0].ToString();
             }
-            string monitorObjectName = monitoringObject.Id.ToString();
+            string monitorObjectId = monitoringObject.Id.ToString();
             string monitorObjectDName = monitoringObject.DisplayName.ToString();
             string monitorObjectPath = (monitoringObject.Path == null ? "" : monitoringObject.Path.ToString());
-            string monitorName = GlobalVariables.SelectedMonitor.Id.ToString();
+            string monitorId = GlobalVariables.SelectedMonitor.Id.ToString();
             string monitorDName = GlobalVariables.SelectedMonitor.DisplayName.ToString();
-            string ClassName = GlobalVariables.SelectedClass.Id.ToString();
+            string ClassId = GlobalVariables.SelectedClass.Id.ToString();
             string ClassDName = GlobalVariables.SelectedClass.DisplayName ?? GlobalVariables.SelectedClass.ToString();
             if (startTimeValue.SelectedItem == null || endTimeValue.SelectedItem == null)
             {
@@ -464,8 +462,8 @@ namespace SCOMMaintenanceToolGUI
             else
             {
                 fileHandle.AddJob(timePickerStart.Value, startTimeValue.SelectedItem.ToString(), timePickerEnd.Value, endTimeValue.SelectedItem.ToString(),
-                    overrideID, monitorObjectName, monitorObjectDName, monitorObjectPath, monitorName, monitorDName,
-                    ClassName, ClassDName, activeFlag);
+                    overrideID, monitorObjectId, monitorObjectDName, monitorObjectPath, monitorId, monitorDName,
+                    ClassId, ClassDName, activeFlag);
             }
 
             tabControl1.SelectedIndex = 1;
@@ -496,9 +494,9 @@ namespace SCOMMaintenanceToolGUI
                     string STProperty = (node.SelectSingleNode("StartTime/Property") == null ? "" : node.SelectSingleNode("StartTime/Property").InnerText);
                     string ETValue = (node.SelectSingleNode("EndTime/Value") == null ? "" : node.SelectSingleNode("EndTime/Value").InnerText);
                     string ETProperty = (node.SelectSingleNode("EndTime/Property") == null ? "" : node.SelectSingleNode("EndTime/Property").InnerText);
-                    string AcriveFlag = (node.SelectSingleNode("Active") == null ? "" : node.SelectSingleNode("Active").InnerText);
+                    string activeFlag = (node.SelectSingleNode("Active") == null ? "" : node.SelectSingleNode("Active").InnerText);
 
-                    dgvXml.Rows[dgvXml.Rows.Add(className, monitorName, monitorObjectName, monitorObjectPath, Property, STValue, STProperty, ETValue, ETProperty, AcriveFlag)].Tag = jobIndex++;
+                    dgvXml.Rows[dgvXml.Rows.Add(className, monitorName, monitorObjectName, monitorObjectPath, Property, STValue, STProperty, ETValue, ETProperty, activeFlag)].Tag = jobIndex++;
                     GlobalVariables.log.Debug("XML file load successfuly into table.");
                 }
             }
@@ -617,7 +615,7 @@ namespace SCOMMaintenanceToolGUI
         /// <summary>
         /// fuction that export user details in xml file. this file is using from monitor jobhandler
         /// </summary>
-        private void export_button_Click()
+        private void exportUserDetails()
         {
             FileManagement fileHandle = new FileManagement();
             string FileName = fileHandle.CreateJobsHandlerFile("JHdetails.xml");
@@ -762,7 +760,7 @@ namespace SCOMMaintenanceToolGUI
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.Load_button = new System.Windows.Forms.Button();
             this.Domain_textBox = new System.Windows.Forms.TextBox();
-            this.lable9 = new System.Windows.Forms.Label();
+            this.label9 = new System.Windows.Forms.Label();
             this.Server_textBox = new System.Windows.Forms.TextBox();
             this.Server_label = new System.Windows.Forms.Label();
             this.LoginBtn = new System.Windows.Forms.Button();
@@ -773,14 +771,14 @@ namespace SCOMMaintenanceToolGUI
             this.label5 = new System.Windows.Forms.Label();
             this.Monitor_comboBox = new System.Windows.Forms.ComboBox();
             this.dataGridView1 = new System.Windows.Forms.DataGridView();
-            this.Id = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Code = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ObjectDisplayName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ObjectPath = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.timePickerStart = new System.Windows.Forms.DateTimePicker();
             this.label3 = new System.Windows.Forms.Label();
             this.label6 = new System.Windows.Forms.Label();
             this.timePickerEnd = new System.Windows.Forms.DateTimePicker();
             this.tabControl1 = new System.Windows.Forms.TabControl();
-            this.MaintenanceTab = new System.Windows.Forms.TabPage();
+            this.MonitorTab = new System.Windows.Forms.TabPage();
             this.checkBoxWeekly = new System.Windows.Forms.CheckBox();
             this.LogBox = new System.Windows.Forms.TextBox();
             this.endTimeValue = new System.Windows.Forms.ComboBox();
@@ -796,7 +794,7 @@ namespace SCOMMaintenanceToolGUI
             this.startTimeValue = new System.Windows.Forms.ComboBox();
             this.label7 = new System.Windows.Forms.Label();
             this.AddJob = new System.Windows.Forms.Button();
-            this.MonitorTab = new System.Windows.Forms.TabPage();
+            this.MaintenanceTab = new System.Windows.Forms.TabPage();
             this.buttonDeleteJob = new System.Windows.Forms.Button();
             this.dgvXml = new System.Windows.Forms.DataGridView();
             this.Class = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -817,9 +815,9 @@ namespace SCOMMaintenanceToolGUI
             this.groupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             this.tabControl1.SuspendLayout();
-            this.MaintenanceTab.SuspendLayout();
-            this.groupBox2.SuspendLayout();
             this.MonitorTab.SuspendLayout();
+            this.groupBox2.SuspendLayout();
+            this.MaintenanceTab.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvXml)).BeginInit();
             this.menuStrip1.SuspendLayout();
             this.SuspendLayout();
@@ -843,7 +841,7 @@ namespace SCOMMaintenanceToolGUI
             // 
             this.groupBox1.Controls.Add(this.Load_button);
             this.groupBox1.Controls.Add(this.Domain_textBox);
-            this.groupBox1.Controls.Add(this.lable9);
+            this.groupBox1.Controls.Add(this.label9);
             this.groupBox1.Controls.Add(this.Server_textBox);
             this.groupBox1.Controls.Add(this.Server_label);
             this.groupBox1.Controls.Add(this.LoginBtn);
@@ -875,14 +873,14 @@ namespace SCOMMaintenanceToolGUI
             this.Domain_textBox.Size = new System.Drawing.Size(122, 20);
             this.Domain_textBox.TabIndex = 4;
             // 
-            // lable9
+            // label9
             // 
-            this.lable9.AutoSize = true;
-            this.lable9.Location = new System.Drawing.Point(226, 54);
-            this.lable9.Name = "lable9";
-            this.lable9.Size = new System.Drawing.Size(43, 13);
-            this.lable9.TabIndex = 8;
-            this.lable9.Text = "Domain";
+            this.label9.AutoSize = true;
+            this.label9.Location = new System.Drawing.Point(226, 54);
+            this.label9.Name = "label9";
+            this.label9.Size = new System.Drawing.Size(43, 13);
+            this.label9.TabIndex = 8;
+            this.label9.Text = "Domain";
             // 
             // Server_textBox
             // 
@@ -974,8 +972,8 @@ namespace SCOMMaintenanceToolGUI
             this.dataGridView1.AllowUserToDeleteRows = false;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.Id,
-            this.Code});
+            this.ObjectDisplayName,
+            this.ObjectPath});
             this.dataGridView1.Location = new System.Drawing.Point(38, 217);
             this.dataGridView1.Name = "dataGridView1";
             this.dataGridView1.ReadOnly = true;
@@ -983,25 +981,25 @@ namespace SCOMMaintenanceToolGUI
             this.dataGridView1.TabIndex = 8;
             this.dataGridView1.SelectionChanged += new System.EventHandler(this.dataGridView1_SelectionChanged);
             // 
-            // Id
+            // ObjectDisplayName
             // 
-            this.Id.DataPropertyName = "DisplayName";
-            this.Id.FillWeight = 265F;
-            this.Id.HeaderText = "DisplayName";
-            this.Id.Name = "Id";
-            this.Id.ReadOnly = true;
-            this.Id.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.Id.Width = 265;
+            this.ObjectDisplayName.DataPropertyName = "DisplayName";
+            this.ObjectDisplayName.FillWeight = 265F;
+            this.ObjectDisplayName.HeaderText = "DisplayName";
+            this.ObjectDisplayName.Name = "ObjectDisplayName";
+            this.ObjectDisplayName.ReadOnly = true;
+            this.ObjectDisplayName.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.ObjectDisplayName.Width = 265;
             // 
-            // Code
+            // ObjectPath
             // 
-            this.Code.DataPropertyName = "Path";
-            this.Code.FillWeight = 265F;
-            this.Code.HeaderText = "Path";
-            this.Code.Name = "Code";
-            this.Code.ReadOnly = true;
-            this.Code.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.Code.Width = 265;
+            this.ObjectPath.DataPropertyName = "Path";
+            this.ObjectPath.FillWeight = 265F;
+            this.ObjectPath.HeaderText = "Path";
+            this.ObjectPath.Name = "ObjectPath";
+            this.ObjectPath.ReadOnly = true;
+            this.ObjectPath.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.ObjectPath.Width = 265;
             // 
             // timePickerStart
             // 
@@ -1053,8 +1051,8 @@ namespace SCOMMaintenanceToolGUI
             // 
             // tabControl1
             // 
-            this.tabControl1.Controls.Add(this.MaintenanceTab);
             this.tabControl1.Controls.Add(this.MonitorTab);
+            this.tabControl1.Controls.Add(this.MaintenanceTab);
             this.tabControl1.Location = new System.Drawing.Point(12, 27);
             this.tabControl1.Name = "tabControl1";
             this.tabControl1.SelectedIndex = 0;
@@ -1062,33 +1060,33 @@ namespace SCOMMaintenanceToolGUI
             this.tabControl1.TabIndex = 25;
             this.tabControl1.Selected += new System.Windows.Forms.TabControlEventHandler(this.tabControl1_Selected);
             // 
-            // MaintenanceTab
+            // MonitorTab
             // 
-            this.MaintenanceTab.BackColor = System.Drawing.SystemColors.Control;
-            this.MaintenanceTab.Controls.Add(this.checkBoxWeekly);
-            this.MaintenanceTab.Controls.Add(this.LogBox);
-            this.MaintenanceTab.Controls.Add(this.endTimeValue);
-            this.MaintenanceTab.Controls.Add(this.groupBox1);
-            this.MaintenanceTab.Controls.Add(this.label8);
-            this.MaintenanceTab.Controls.Add(this.groupBox2);
-            this.MaintenanceTab.Controls.Add(this.startTimeValue);
-            this.MaintenanceTab.Controls.Add(this.Class_ComboBox);
-            this.MaintenanceTab.Controls.Add(this.label7);
-            this.MaintenanceTab.Controls.Add(this.label4);
-            this.MaintenanceTab.Controls.Add(this.AddJob);
-            this.MaintenanceTab.Controls.Add(this.Monitor_comboBox);
-            this.MaintenanceTab.Controls.Add(this.label5);
-            this.MaintenanceTab.Controls.Add(this.dataGridView1);
-            this.MaintenanceTab.Controls.Add(this.timePickerEnd);
-            this.MaintenanceTab.Controls.Add(this.timePickerStart);
-            this.MaintenanceTab.Controls.Add(this.label6);
-            this.MaintenanceTab.Controls.Add(this.label3);
-            this.MaintenanceTab.Location = new System.Drawing.Point(4, 22);
-            this.MaintenanceTab.Name = "MaintenanceTab";
-            this.MaintenanceTab.Padding = new System.Windows.Forms.Padding(3);
-            this.MaintenanceTab.Size = new System.Drawing.Size(1137, 697);
-            this.MaintenanceTab.TabIndex = 0;
-            this.MaintenanceTab.Text = "Monitors";
+            this.MonitorTab.BackColor = System.Drawing.SystemColors.Control;
+            this.MonitorTab.Controls.Add(this.checkBoxWeekly);
+            this.MonitorTab.Controls.Add(this.LogBox);
+            this.MonitorTab.Controls.Add(this.endTimeValue);
+            this.MonitorTab.Controls.Add(this.groupBox1);
+            this.MonitorTab.Controls.Add(this.label8);
+            this.MonitorTab.Controls.Add(this.groupBox2);
+            this.MonitorTab.Controls.Add(this.startTimeValue);
+            this.MonitorTab.Controls.Add(this.Class_ComboBox);
+            this.MonitorTab.Controls.Add(this.label7);
+            this.MonitorTab.Controls.Add(this.label4);
+            this.MonitorTab.Controls.Add(this.AddJob);
+            this.MonitorTab.Controls.Add(this.Monitor_comboBox);
+            this.MonitorTab.Controls.Add(this.label5);
+            this.MonitorTab.Controls.Add(this.dataGridView1);
+            this.MonitorTab.Controls.Add(this.timePickerEnd);
+            this.MonitorTab.Controls.Add(this.timePickerStart);
+            this.MonitorTab.Controls.Add(this.label6);
+            this.MonitorTab.Controls.Add(this.label3);
+            this.MonitorTab.Location = new System.Drawing.Point(4, 22);
+            this.MonitorTab.Name = "MonitorTab";
+            this.MonitorTab.Padding = new System.Windows.Forms.Padding(3);
+            this.MonitorTab.Size = new System.Drawing.Size(1137, 697);
+            this.MonitorTab.TabIndex = 0;
+            this.MonitorTab.Text = "Monitors";
             // 
             // checkBoxWeekly
             // 
@@ -1259,18 +1257,18 @@ namespace SCOMMaintenanceToolGUI
             this.AddJob.UseVisualStyleBackColor = true;
             this.AddJob.Click += new System.EventHandler(this.AddJob_Click);
             // 
-            // MonitorTab
+            // MaintenanceTab
             // 
-            this.MonitorTab.BackColor = System.Drawing.SystemColors.Control;
-            this.MonitorTab.Controls.Add(this.buttonDeleteJob);
-            this.MonitorTab.Controls.Add(this.dgvXml);
-            this.MonitorTab.Controls.Add(this.LoadXml);
-            this.MonitorTab.Location = new System.Drawing.Point(4, 22);
-            this.MonitorTab.Name = "MonitorTab";
-            this.MonitorTab.Padding = new System.Windows.Forms.Padding(3);
-            this.MonitorTab.Size = new System.Drawing.Size(1137, 697);
-            this.MonitorTab.TabIndex = 1;
-            this.MonitorTab.Text = "Maintenance";
+            this.MaintenanceTab.BackColor = System.Drawing.SystemColors.Control;
+            this.MaintenanceTab.Controls.Add(this.buttonDeleteJob);
+            this.MaintenanceTab.Controls.Add(this.dgvXml);
+            this.MaintenanceTab.Controls.Add(this.LoadXml);
+            this.MaintenanceTab.Location = new System.Drawing.Point(4, 22);
+            this.MaintenanceTab.Name = "MaintenanceTab";
+            this.MaintenanceTab.Padding = new System.Windows.Forms.Padding(3);
+            this.MaintenanceTab.Size = new System.Drawing.Size(1137, 697);
+            this.MaintenanceTab.TabIndex = 1;
+            this.MaintenanceTab.Text = "Maintenance";
             // 
             // buttonDeleteJob
             // 
@@ -1426,11 +1424,11 @@ namespace SCOMMaintenanceToolGUI
             this.groupBox1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.tabControl1.ResumeLayout(false);
-            this.MaintenanceTab.ResumeLayout(false);
-            this.MaintenanceTab.PerformLayout();
+            this.MonitorTab.ResumeLayout(false);
+            this.MonitorTab.PerformLayout();
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
-            this.MonitorTab.ResumeLayout(false);
+            this.MaintenanceTab.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dgvXml)).EndInit();
             this.menuStrip1.ResumeLayout(false);
             this.menuStrip1.PerformLayout();
